@@ -2,101 +2,99 @@
 // they keep the state the scripts set.
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Material
 {
-    public class Material
+    readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+
+    public Material() { }
+
+    public Material(Material source)
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        colors = new Dictionary<string, Color>(source.colors);
+    }
 
-        public Material() { }
+    public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
-        public Material(Material source)
+    public void SetColor(string name, Color value) => colors[name] = value;
+    public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : default;
+}
+
+public struct Bounds
+{
+    public Vector3 size;
+}
+
+public class Renderer : Component
+{
+    public int sortingOrder;
+    public Material material = new Material();
+    public Bounds bounds = new Bounds { size = new Vector3(1, 1, 1) };
+
+    internal override void Cloned() => material = new Material(material);
+}
+
+public class SpriteRenderer : Renderer
+{
+    public Color color = new Color(1, 1, 1);
+}
+
+public class LineRenderer : Renderer
+{
+    List<Vector3> positions = new List<Vector3>();
+
+    public int positionCount
+    {
+        get => positions.Count;
+        set
         {
-            colors = new Dictionary<string, Color>(source.colors);
-        }
-
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-
-        public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : default;
-    }
-
-    public struct Bounds
-    {
-        public Vector3 size;
-    }
-
-    public class Renderer : Component
-    {
-        public int sortingOrder;
-        public Material material = new Material();
-        public Bounds bounds = new Bounds { size = new Vector3(1, 1, 1) };
-
-        internal override void Cloned() => material = new Material(material);
-    }
-
-    public class SpriteRenderer : Renderer
-    {
-        public Color color = new Color(1, 1, 1);
-    }
-
-    public class LineRenderer : Renderer
-    {
-        List<Vector3> positions = new List<Vector3>();
-
-        public int positionCount
-        {
-            get => positions.Count;
-            set
-            {
-                while (positions.Count < value) positions.Add(Vector3.zero);
-                positions.RemoveRange(value, positions.Count - value);
-            }
-        }
-
-        public void SetPosition(int index, Vector3 position) => positions[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
-
-        internal override void Cloned()
-        {
-            base.Cloned();
-            positions = new List<Vector3>(positions);
+            while (positions.Count < value) positions.Add(Vector3.zero);
+            positions.RemoveRange(value, positions.Count - value);
         }
     }
 
-    public class Animator : Component
+    public void SetPosition(int index, Vector3 position) => positions[index] = position;
+
+    internal override void Cloned()
     {
-        Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
-
-        internal override void Cloned() => bools = new Dictionary<string, bool>(bools);
+        base.Cloned();
+        positions = new List<Vector3>(positions);
     }
+}
 
-    public class AudioClip : Object { }
+public class Animator : Component
+{
+    Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-    public class AudioSource : Component
-    {
-        public float volume = 1;
-        public AudioClip clip;
-        public bool isPlaying { get; private set; }
+    public void SetBool(string name, bool value) => bools[name] = value;
+    public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 
-        public void Play() => isPlaying = true;
-    }
+    internal override void Cloned() => bools = new Dictionary<string, bool>(bools);
+}
 
-    public class Collider : Component { }
+public class AudioClip : Object { }
 
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-    }
+public class AudioSource : Component
+{
+    public float volume = 1;
+    public AudioClip clip;
+    public bool isPlaying { get; private set; }
 
-    public class CanvasRenderer : Component
-    {
-        float alpha = 1;
+    public void Play() => isPlaying = true;
+}
 
-        public void SetAlpha(float alpha) => this.alpha = alpha;
-        public float GetAlpha() => alpha;
-    }
+public class Collider : Component { }
+
+public class SphereCollider : Collider
+{
+    public float radius = 0.5f;
+}
+
+public class CanvasRenderer : Component
+{
+    float alpha = 1;
+
+    public void SetAlpha(float alpha) => this.alpha = alpha;
+    public float GetAlpha() => alpha;
 }
