@@ -55,7 +55,7 @@ public static class Engine
         b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             ?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
 
-    // Awake, once, for the behaviours of an active object and its active children; a scene's wait for its setup.
+    // Awake, once, for the behaviours of an active object and its active children; a scene's objects wait until its setup is done.
     internal static void Wake(GameObject go)
     {
         if (loading) return;
