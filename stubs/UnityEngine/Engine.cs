@@ -24,8 +24,7 @@ public static class Engine
     {
         Time.deltaTime = dt;
         now += dt;
-        List<MonoBehaviour> live = objects.Where(o => o.activeInHierarchy)
-            .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToList();
+        List<MonoBehaviour> live = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.awoken).ToList();
         foreach (MonoBehaviour b in live)
         {
             if (!b.started && Live(b))
@@ -106,12 +105,11 @@ public static class Engine
     // Triggers: OnTriggerEnter and OnTriggerExit when two active sphere colliders start or stop overlapping.
     static void Touch()
     {
-        List<SphereCollider> colliders = objects.Where(o => o.activeInHierarchy)
-            .SelectMany(o => o.components.OfType<SphereCollider>()).ToList();
+        SphereCollider[] colliders = Object.FindObjectsOfType<SphereCollider>();
         var touching = new HashSet<(Collider, Collider)>();
-        for (int i = 0; i < colliders.Count; i++)
+        for (int i = 0; i < colliders.Length; i++)
         {
-            for (int j = i + 1; j < colliders.Count; j++)
+            for (int j = i + 1; j < colliders.Length; j++)
             {
                 Vector3 a = colliders[i].transform.position, b = colliders[j].transform.position;
                 float reach = colliders[i].radius + colliders[j].radius;
