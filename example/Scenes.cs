@@ -70,7 +70,7 @@ public static class Scenes
         manager.pregameGUI = Panel("pregameGUI");
         manager.countdownLabel = manager.pregameGUI.GetComponentsInChildren<Text>()[0];
         manager.gameGUI = Panel("gameGUI", false);
-        manager.timerLabel = manager.gameGUI.GetComponentsInChildren<Text>()[0];
+        manager.timerLabel = manager.gameGUI.GetComponentsInChildren<Text>(true)[0];
         manager.trencherwinGUI = Panel("Trenchers win: R restart, M main menu", false);
         manager.sniperwinGUI = Panel("Sniper wins: R restart, M main menu", false);
         manager.sniperwinAudio = manager.gameObject.AddComponent<AudioSource>();

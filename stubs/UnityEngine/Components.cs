@@ -93,8 +93,18 @@ public class SphereCollider : Collider
 
 public class CanvasRenderer : Component
 {
-    float alpha = 1;
+    // The alpha runs from one value to the other over the fade's duration, on the frame loop's clock.
+    float from = 1, to = 1;
+    double start, duration;
 
-    public void SetAlpha(float alpha) => this.alpha = alpha;
-    public float GetAlpha() => alpha;
+    public void SetAlpha(float alpha) => from = to = alpha;
+    public float GetAlpha() => Engine.now < start + duration ? from + (to - from) * (float)((Engine.now - start) / duration) : to;
+
+    internal void Fade(float alpha, float duration)
+    {
+        from = GetAlpha();
+        to = alpha;
+        start = Engine.now;
+        this.duration = duration;
+    }
 }

@@ -3,8 +3,7 @@ namespace UnityEngine.UI
 {
     public class Graphic : Component
     {
-        // The fade is done at once.
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => GetComponent<CanvasRenderer>().SetAlpha(alpha);
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => GetComponent<CanvasRenderer>().Fade(alpha, duration);
 
         internal override void Added() => gameObject.AddComponent<CanvasRenderer>();
     }
