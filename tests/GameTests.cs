@@ -44,14 +44,18 @@ public class GameTests
 
     static LineRenderer[] Phones(GameManager game) => game.phoneCollector.GetComponentsInChildren<LineRenderer>();
 
+    // A panel that opens fades in from clear over half a second.
+    static void AssertFadingIn(GameObject panel) => Assert.InRange(panel.GetComponent<CanvasRenderer>().GetAlpha(), 0.01f, 0.99f);
+
     [Fact]
     public void SplashShowsDallezaThenLoadsTheTutorial()
     {
-        Load("SplashScreen", 3);
+        Load("SplashScreen", 2.7f);
         SplashScreen splash = All<SplashScreen>().Single();
         Assert.False(splash.intSplash.activeSelf);
         Assert.True(splash.dallezaSplash.activeSelf);
-        Run(2.2f);
+        AssertFadingIn(splash.dallezaSplash);
+        Run(2.5f);
         Assert.Equal("Tutorial", Engine.scene);
     }
 
@@ -62,11 +66,12 @@ public class GameTests
         Tutorial tutorial = All<Tutorial>().Single();
         GameObject[] phases = { tutorial.faseUno, tutorial.faseDue, tutorial.faseTre };
         Assert.Equal(new[] { true, false, false }, phases.Select(p => p.activeSelf));
-        Run(4);
+        Run(2.7f);
         Assert.Equal(new[] { false, true, false }, phases.Select(p => p.activeSelf));
+        AssertFadingIn(tutorial.faseDue);
         Run(5);
         Assert.Equal(new[] { false, false, true }, phases.Select(p => p.activeSelf));
-        Run(3);
+        Run(4.3f);
         Assert.Equal("MainMenu", Engine.scene);
     }
 
@@ -134,6 +139,7 @@ public class GameTests
         Assert.False(game.trencherwinGUI.activeSelf);
         StepOnto(trencher, phones[7]);
         Assert.True(game.trencherwinGUI.activeSelf);
+        AssertFadingIn(game.trencherwinGUI);
         Assert.True(game.trencherwinAudio.isPlaying);
         Assert.False(game.gameStarted);
     }

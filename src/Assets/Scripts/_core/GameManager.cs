@@ -166,9 +166,9 @@ public class GameManager : MonoBehaviour
     }
 
      private void FadeInGUI(GameObject GUI) {
+        GUI.SetActive(true);
         Image[] imgList = GUI.GetComponentsInChildren<Image>();
         Text[] txtList = GUI.GetComponentsInChildren<Text>();
-        GUI.SetActive(true);
          foreach (Image img in imgList)
          {
              img.GetComponent<CanvasRenderer>().SetAlpha(0);

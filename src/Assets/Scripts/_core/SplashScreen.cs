@@ -36,9 +36,9 @@ public class SplashScreen : MonoBehaviour
     }
 
       private void FadeInGUI(GameObject GUI) {
+        GUI.SetActive(true);
         Image[] imgList = GUI.GetComponentsInChildren<Image>();
         Text[] txtList = GUI.GetComponentsInChildren<Text>();
-        GUI.SetActive(true);
          foreach (Image img in imgList)
          {
              img.GetComponent<CanvasRenderer>().SetAlpha(0);
