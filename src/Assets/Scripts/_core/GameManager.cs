@@ -113,14 +113,14 @@ public class GameManager : MonoBehaviour
         for (int i = 1; i < players.Length; i++)
         {
             GameObject spawnPoint = spawnPoints[i];
-            GameObject tren = Instantiate(trencherPrefab, spawnPoint.transform.position, spawnPoint.transform.rotation) as GameObject;
+            GameObject tren = Instantiate(trencherPrefab, spawnPoint.transform.position, spawnPoint.transform.rotation);
             tren.GetComponent<Trencher>()._player = players[i];
         }
     }
 
    public void RespawnTrencher(Player _player){
         GameObject spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
-            GameObject tren = Instantiate(trencherPrefab, spawnPoint.transform.position, spawnPoint.transform.rotation) as GameObject;
+            GameObject tren = Instantiate(trencherPrefab, spawnPoint.transform.position, spawnPoint.transform.rotation);
             tren.GetComponent<Trencher>()._player = _player;
    }
 
@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < spawnPoints.Length; i++)
         {
             GameObject spawnPoint = spawnPoints[i];
-            GameObject phone =  Instantiate(phonePrefab, spawnPoint.transform.position, spawnPoint.transform.rotation) as GameObject;
+            GameObject phone =  Instantiate(phonePrefab, spawnPoint.transform.position, spawnPoint.transform.rotation);
            phone.transform.position = new Vector3 (phone.transform.position.x  + Random.Range(minPosPhoneRand, maxPosPhoneRand), phone.transform.position.y , phone.transform.position.z + Random.Range(minPosPhoneRand, maxPosPhoneRand));
             phone.transform.name = "Phone " + i;
             phone.transform.SetParent(phoneCollector.transform);

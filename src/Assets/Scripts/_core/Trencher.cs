@@ -91,7 +91,7 @@ public class Trencher : MonoBehaviour
     
     public void Die() {
         GameManager.instance.RespawnTrencher(_player);
-        GameObject tomb = Instantiate(tombPrefab, transform.position, Quaternion.Euler(new Vector3(90, 0,0))) as GameObject;
+        GameObject tomb = Instantiate(tombPrefab, transform.position, Quaternion.Euler(new Vector3(90, 0,0)));
         Destroy(tomb, 15);
         Destroy(gameObject);
     }
