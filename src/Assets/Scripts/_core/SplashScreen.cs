@@ -28,10 +28,10 @@ public class SplashScreen : MonoBehaviour
 
     private void CloseDalleza() {
          FadeOutGUI(dallezaSplash);
-         Invoke("ToMainMenu", 0.5f);
+         Invoke("ToTutorial", 0.5f);
     }
 
-    private void ToMainMenu() {
+    private void ToTutorial() {
         SceneManager.LoadScene("Tutorial");
     }
 
