@@ -132,15 +132,15 @@ public class Trencher : MonoBehaviour
         }
         }
     }
-    private void AddLine(LineRenderer _line, Vector3 point) {
+    private void AddLine(LineRenderer line, Vector3 point) {
          Vector3 position = new Vector3(point.x, 2, point.z);
-        int newVertex = _line.positionCount;
-        _line.positionCount += 1;
-        _line.SetPosition(newVertex, position);
+        int newVertex = line.positionCount;
+        line.positionCount += 1;
+        line.SetPosition(newVertex, position);
     }
-    private void UpdateLine(LineRenderer _line, Vector3 point) {
+    private void UpdateLine(LineRenderer line, Vector3 point) {
          Vector3 position = new Vector3(point.x, 2, point.z);
-        int lastVertex = _line.positionCount - 1;
-        _line.SetPosition(lastVertex, position);
+        int lastVertex = line.positionCount - 1;
+        line.SetPosition(lastVertex, position);
     }
 }
